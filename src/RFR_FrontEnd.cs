@@ -180,7 +180,7 @@ public class RFR_FrontEnd : MonoBehaviour
                 // level select enter method runs.
                 stateStack.Push(state.mainMenu);
 				stateStack.Push(state.chapterSelectMenu);
-                currentChapter = RFR_GameManager.Instance.CurrentChapter(RFR_GameManager.Instance.lastPlayedLevel + 3);
+                currentChapter = RFR_GameManager.Instance.CurrentChapter(RFR_GameManager.Instance.lastPlayedLevel);
                 GotoState(state.levelSelectTurboMenu);
             }
 			break;
@@ -189,7 +189,7 @@ public class RFR_FrontEnd : MonoBehaviour
             {
                 stateStack.Push(state.mainMenu);
 				stateStack.Push(state.chapterSelectMenu);
-                currentChapter = RFR_GameManager.Instance.CurrentChapter(RFR_GameManager.Instance.lastPlayedLevel + 3);
+                currentChapter = RFR_GameManager.Instance.CurrentChapter(RFR_GameManager.Instance.lastPlayedLevel);
                 Debug.Log("last played level is " + RFR_GameManager.Instance.lastPlayedLevel.ToString());
                 GotoState(state.levelSelectMenu);
             }

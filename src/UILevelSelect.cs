@@ -284,3 +284,123 @@ public class UIChapter {
         uiLevel.Initialise(id, uiLevelSelect);
     }	
 }
+
+/// <summary>
+/// Chapter and level select of the front end: the chapter buttons with their turbo buttons, and
+/// each chapter's level buttons. Presses are passed on to RFR_FrontEnd through the events.
+/// </summary>
+[System.Serializable]
+public class UILevelSelect {
+
+    public UIChapter[] uiChapters;
+
+    public float fadeTime = 0.35f;
+    // Chapter buttons sit in a row at this fraction of the screen height.
+    public float chapterButtonY;
+    public float turboChapterButtonOffset;
+
+    public string buttonTexture;
+    public string buttonPressedTexture;
+    public string padlockTexture;
+    public float screenShotY;
+    public float titleY;
+    public string goldStarTexture;
+    public float starX;
+    public float starY;
+    public float starTextX;
+    public float starTextY;
+
+    public string turboButtonTexture;
+    public string turboButtonPressedTexture;
+    public string lightningTexture;
+    public float lightningX;
+    public float lightningTextX;
+    public float lightningTextY;
+
+    // Level buttons: levelColumns to a row, the first row at levelButtonY (fraction of the screen
+    // height), rows levelRowSpacing apart; the medal (indexed by Medal, locked is the padlock) and
+    // the turbo icon sit at iconX, iconY from the button.
+    public int levelColumns = 4;
+    public float levelButtonY;
+    public float levelRowSpacing;
+    public string levelButtonTexture;
+    public string levelButtonPressedTexture;
+    public string[] medalTextures;
+    public string turboLevelButtonTexture;
+    public string turboLevelButtonPressedTexture;
+    public string turboNotDoneTexture;
+    public string turboDoneTexture;
+    public float iconX;
+    public float iconY;
+
+    [HideInInspector] public RFR_FrontEnd frontEnd;
+    [HideInInspector] public UIText uiText;
+
+    public event System.Action<int> ChapterButtonPressed;
+    public event System.Action<int> ChapterTurboButtonPressed;
+    public event System.Action<int> LevelButtonPressed;
+    public event System.Action<int> LevelTurboButtonPressed;
+
+    public void Initialise(RFR_FrontEnd frontEnd) {
+        this.frontEnd = frontEnd;
+        uiText = new UIText(UIToolkitManager.instance.uiToolKitMiddleGround, "Hobo_24", "Hobo_24_0.png");
+
+        int y = Mathf.RoundToInt(chapterButtonY * Screen.height);
+        for (int i = 0; i < uiChapters.Length; i++) {
+            int x = Mathf.RoundToInt(Screen.width * (i + 1) / (uiChapters.Length + 1f));
+            uiChapters[i].Initialise(x, y, this, i);
+        }
+    }
+
+    public void ShowChapterButtons() {
+        foreach (UIChapter uiChapter in uiChapters) {
+            uiChapter.uiChapterButton.Show();
+            uiChapter.uiChapterTurboButton.Show();
+        }
+    }
+
+    public void HideChapterButtons() {
+        foreach (UIChapter uiChapter in uiChapters) {
+            uiChapter.uiChapterButton.Hide();
+            uiChapter.uiChapterTurboButton.Hide();
+        }
+    }
+
+    public void ShowLevelButtons(int chapter) {
+        uiChapters[chapter].uiLevel.Show(false);
+    }
+
+    public void HideLevelButtons(int chapter) {
+        uiChapters[chapter].uiLevel.Hide(false);
+    }
+
+    public void DisableLevelButtons(int chapter) {
+        uiChapters[chapter].uiLevel.Disable(false);
+    }
+
+    public void ShowLevelTurboButtons(int chapter) {
+        uiChapters[chapter].uiLevel.Show(true);
+    }
+
+    public void HideTurboLevelButtons(int chapter) {
+        uiChapters[chapter].uiLevel.Hide(true);
+    }
+
+    public void DisableLevelTurboButtons(int chapter) {
+        uiChapters[chapter].uiLevel.Disable(true);
+    }
+
+    public void OnChapterButtonPressed(int id) {
+        if (ChapterButtonPressed != null) ChapterButtonPressed(id);
+    }
+
+    public void OnChapterTurboButtonPressed(int id) {
+        if (ChapterTurboButtonPressed != null) ChapterTurboButtonPressed(id);
+    }
+
+    // id is the level's index inside its chapter.
+    public void OnLevelButtonPressed(int id, bool turbo) {
+        System.Action<int> pressed = turbo ? LevelTurboButtonPressed : LevelButtonPressed;
+        if (pressed != null) pressed(id);
+    }
+}

@@ -1,0 +1,5 @@
+public enum GraphicsSettings
+{
+    low,
+    mid
+}

@@ -1,0 +1,45 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[Collection("Game")]
+public class StateExampleTests
+{
+    static readonly string[] StateLines = { "Hello, I'm walking.", "walking", "I'm giving up walking.", "running" };
+
+    [Fact]
+    public void WalkingSwitchesToRunningForTwoSecondsThenWalksAgain()
+    {
+        TextWriter console = Console.Out;
+        var output = new StringWriter();
+        Console.SetOut(output);
+        try
+        {
+            TestGame.Start("StateExample");
+            StateObjectExample example = UnityEngine.Object.FindObjectOfType<StateObjectExample>();
+            StateExampleWalking walking = example.GetComponent<StateExampleWalking>();
+            StateExampleRunning running = example.GetComponent<StateExampleRunning>();
+
+            Engine.Run(2);
+            Assert.True(running.enabled);
+            Assert.False(walking.enabled);
+            Assert.Equal(new[] { "Hello, I'm walking.", "walking", "I'm giving up walking.", "running", "running", "running", "running" }, Lines(output));
+
+            Engine.Frame();
+            Assert.True(walking.enabled);
+            Assert.False(running.enabled);
+            Assert.Equal("Hello, I'm walking.", Lines(output).Last());
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+    }
+
+    static string[] Lines(StringWriter output)
+    {
+        return output.ToString().Split(Environment.NewLine).Where(StateLines.Contains).ToArray();
+    }
+}
