@@ -16,7 +16,6 @@ public static class FrontEndScene
         CommonScene.Build();
 
         GameObject camera = new GameObject("Camera");
-        camera.AddComponent<Camera>();
         camera.AddComponent<IOSPostEffects>();
 
         GameObject go = new GameObject("FrontEnd");

@@ -212,7 +212,8 @@ public static class LevelScene
     {
         GameObject shaker = new GameObject("CameraShaker");
         shaker.AddComponent<CameraShakerController>();
-        RFR_CameraController camera = new GameObject("Camera").AddComponent<RFR_CameraController>();
+        GameObject cameraObject = new GameObject("Camera");
+        RFR_CameraController camera = cameraObject.AddComponent<RFR_CameraController>();
         camera.cameraShaker = shaker.transform;
         return camera;
     }

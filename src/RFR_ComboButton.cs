@@ -16,12 +16,12 @@ public class RFR_ComboButton : MonoBehaviour {
   public int willpowerCount = 15;
   public int bodySlamCount = 30;
 
-  enum power { none, willpower, bodySlam }
+  enum Power { none, willpower, bodySlam }
 
   RFR_PlayerController _player;
   int _count;
   float _sinceTap;
-  power _power;
+  Power _power;
 
   void Awake() {
     _player = GetComponent<RFR_PlayerController>();
@@ -33,7 +33,7 @@ public class RFR_ComboButton : MonoBehaviour {
     _sinceTap += GameTime.ClampedDeltaTime;
     if (_sinceTap > comboWindow) {
       _count = 0;
-      _power = power.none;
+      _power = Power.none;
       if (LostCombo != null)
         LostCombo();
     }
@@ -45,20 +45,20 @@ public class RFR_ComboButton : MonoBehaviour {
   public void Tap() {
     _sinceTap = 0;
     _count++;
-    if (_power == power.willpower) {
-      _power = power.none;
+    if (_power == Power.willpower) {
+      _power = Power.none;
       _player.Charge();
-    } else if (_power == power.bodySlam) {
+    } else if (_power == Power.bodySlam) {
       // The slam tops the combo, which then builds again from nothing.
-      _power = power.none;
+      _power = Power.none;
       _count = 0;
       _player.BodySlam();
     } else if (_count == willpowerCount) {
-      _power = power.willpower;
+      _power = Power.willpower;
       if (GotWillpower != null)
         GotWillpower();
     } else if (_count == bodySlamCount) {
-      _power = power.bodySlam;
+      _power = Power.bodySlam;
       if (GotBodySlamPower != null)
         GotBodySlamPower();
     }

@@ -17,12 +17,10 @@ namespace UnityEngine
         public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
         public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
         public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
-        public void SendMessage(string methodName, object value = null) { gameObject.SendMessage(methodName, value); }
 
         public Renderer renderer { get { return GetComponent<Renderer>(); } }
         public Collider collider { get { return GetComponent<Collider>(); } }
         public GUITexture guiTexture { get { return GetComponent<GUITexture>(); } }
-        public Animation animation { get { return GetComponent<Animation>(); } }
 
         // Called by the loop once a frame, after Update, on every component of an active scene object.
         internal virtual void OnEngineFrame() { }

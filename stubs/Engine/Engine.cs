@@ -14,7 +14,6 @@ namespace UnityEngine
         internal class Pending
         {
             public MonoBehaviour target;
-            public Object victim;
             public string method;
             public double at;
         }
@@ -97,8 +96,7 @@ namespace UnityEngine
             {
                 if (time < p.at - 1e-5) continue;
                 invokes.Remove(p);
-                if (p.victim) Object.Destroy(p.victim);
-                else if (p.target) p.target.Call(p.method);
+                if (p.target) p.target.Call(p.method);
             }
             foreach (MonoBehaviour b in Behaviours(scene)) if (b.started) b.Call("LateUpdate");
             Action load = pendingLoad;
@@ -158,11 +156,6 @@ namespace UnityEngine
                 else if (c.wait is WaitForSeconds ? time >= c.until - 1e-5 : !(c.wait is Coroutine) || ((Coroutine)c.wait).done) Step(c);
             }
             _coroutines.RemoveAll(c => c.done);
-        }
-
-        internal static void DestroyLater(Object victim, float delay)
-        {
-            invokes.Add(new Pending { victim = victim, at = time + delay });
         }
 
         public static void Run(float seconds)
@@ -274,7 +267,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Console.Out.WriteLine(message); }
-        public static void LogWarning(object message) { Console.Out.WriteLine("Warning: " + message); }
         public static void LogError(object message) { Console.Out.WriteLine("Error: " + message); }
     }
 
@@ -289,7 +281,7 @@ namespace UnityEngine
         public static float value { get { return (float)_random.NextDouble(); } }
     }
 
-    public enum KeyCode { None = 0, Return = 13, Escape = 27, Space = 32 }
+    public enum KeyCode { None = 0, Escape = 27 }
 
     [AttributeUsage(AttributeTargets.Class)]
     public sealed class AddComponentMenu : Attribute
@@ -299,7 +291,4 @@ namespace UnityEngine
 
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class HideInInspector : Attribute { }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class SerializeField : Attribute { }
 }

@@ -27,15 +27,10 @@ namespace UnityEngine
 
         public static implicit operator bool(Object o) { return (object)o != null && !o.destroyed; }
 
-        public static void Destroy(Object obj) { Destroy(obj, 0); }
-
-        public static void Destroy(Object obj, float t)
+        public static void Destroy(Object obj)
         {
-            if (!obj) return;
-            if (t > 0) Engine.DestroyLater(obj, t);
-            else if (obj is GameObject) ((GameObject)obj).DestroyNow();
+            if (obj is GameObject) ((GameObject)obj).DestroyNow();
             else if (obj is Component) ((Component)obj).Remove();
-            else obj.destroyed = true;
         }
 
         public static void DontDestroyOnLoad(Object target)
@@ -143,8 +138,6 @@ namespace UnityEngine
         internal bool prefab, keep;
         bool _active = true;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name)
         {
             this.name = name;
@@ -154,7 +147,6 @@ namespace UnityEngine
         }
 
         public Transform transform { get; private set; }
-        public GameObject gameObject { get { return this; } }
         public bool activeSelf { get { return _active; } }
         public bool activeInHierarchy { get { return _active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 
@@ -194,11 +186,6 @@ namespace UnityEngine
             foreach (Transform child in transform.children)
                 if (found == null) found = child.gameObject.GetComponentInChildren<T>();
             return found;
-        }
-
-        public void SendMessage(string methodName, object value = null)
-        {
-            foreach (MonoBehaviour b in components.OfType<MonoBehaviour>().ToArray()) b.Call(methodName, value);
         }
 
         internal void DestroyNow()

@@ -50,11 +50,9 @@ namespace UnityEngine
 
         public Vector3 lossyScale { get { return _parent == null ? localScale : Vector3.Scale(_parent.lossyScale, localScale); } }
         public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-        public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
         public Vector3 forward { get { return rotation * Vector3.forward; } }
         public Vector3 right { get { return rotation * Vector3.right; } }
         public Vector3 up { get { return rotation * Vector3.up; } }
-        public int childCount { get { return children.Count; } }
 
         public Vector3 TransformPoint(Vector3 point) { return position + rotation * Vector3.Scale(lossyScale, point); }
 
@@ -62,29 +60,6 @@ namespace UnityEngine
         {
             Vector3 local = Quaternion.Inverse(rotation) * (point - position), s = lossyScale;
             return new Vector3(local.x / s.x, local.y / s.y, local.z / s.z);
-        }
-
-        public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
-
-        public void Translate(Vector3 translation) { position += rotation * translation; }
-
-        public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
-
-        public void Rotate(Vector3 eulerAngles) { localRotation = localRotation * Quaternion.Euler(eulerAngles); }
-
-        public void LookAt(Vector3 worldPosition) { rotation = Quaternion.LookRotation(worldPosition - position); }
-
-        public void LookAt(Transform target) { LookAt(target.position); }
-
-        public Transform GetChild(int index) { return children[index]; }
-
-        // Finds a child by name, or a descendant by a path such as "a/b".
-        public Transform Find(string name)
-        {
-            Transform t = this;
-            foreach (string part in name.Split('/'))
-                t = t == null ? null : t.children.Find(c => c.name == part);
-            return t;
         }
 
         public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }

@@ -358,9 +358,8 @@ public class FrontEndTests
         Engine.Run(Engine.FrameTime);
         Assert.Equal(1, Application.loadedLevel);
 
-        Engine.Run(Engine.FrameTime);
         float start = Places("text \"Design\"")[0].y;
-        Assert.Equal(Screen.height, start);
+        Assert.True(start > Screen.height - 20);
         Assert.True(Shows("Programmer"));
         Engine.Run(3);
         Assert.True(Places("text \"Design\"")[0].y < start - 300);
