@@ -38,6 +38,9 @@ public class RFR_GameLevel : MonoBehaviour {
   public float escapedBy { get; set; }
 
   void Awake() {
+    // As the front end does, so a level started on its own reads and keeps the saved game.
+    if (false == RFR_GameManager.Instance.gameInitialised)
+      RFR_GameManager.Instance.InitialiseGame();
     PlayerController.GetComponent<FlameController>().comboButton = PlayerController.GetComponent<RFR_ComboButton>();
   }
 

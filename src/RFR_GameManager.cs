@@ -65,7 +65,6 @@ public class RFR_GameManager : MonoBehaviour
     public void EndLevel()
     {
         RFR_GameLevel gameLevel = RFR_GameLevel.instance;
-        gameLevel.PlayerController.OnFinished();
         gameLevel.Tiger.OnFinished();
         gameLevel.escapedBy = gameLevel.Tiger.transform.position.x - gameLevel.PlayerController.transform.position.x;
         gameLevel.LevelSummary.ShowLevelSummary(IsTurbo);

@@ -198,7 +198,7 @@ public class RFR_PlayerController : MonoBehaviour {
     ChangeState(state.drag);
   }
 
-  // Called by the end trigger and again by RFR_GameManager.EndLevel; panting is entered once.
+  // Called by the end trigger; panting is entered once, whichever of his colliders reaches it first.
   public void OnFinished() {
     ButtonMashForce = 0;
     if (_currentState != state.panting)
