@@ -9,7 +9,6 @@ public static class FrontEndScene
     // Turbo completions that open each comic of ComicScene.Names; the outros open by their endings.
     static readonly int[] ComicUnlocks = { 3, 6, 12, 24, 36, 36 };
     static readonly string[] ComicDescriptions = { "Part 1", "Part 2", "Part 3", "Part 4", "Thin Ending", "Fat Ending" };
-    static readonly float[] CategoryWeights = { 375, 300, 240, 180, 120 };
 
     public static void Build()
     {
@@ -61,14 +60,14 @@ public static class FrontEndScene
         frontEnd.qualitySelector = quality;
 
         BertsMeshManagerFrontend midevik = new GameObject("Midevik").AddComponent<BertsMeshManagerFrontend>();
-        midevik.bertsMeshes = new SkinnedMeshRenderer[CategoryWeights.Length];
-        for (int i = 0; i < CategoryWeights.Length; i++)
+        midevik.bertsMeshes = new SkinnedMeshRenderer[LevelScene.WeightCategories];
+        for (int i = 0; i < LevelScene.WeightCategories; i++)
         {
             GameObject mesh = new GameObject("MidevikMesh" + i);
             mesh.transform.parent = midevik.transform;
             midevik.bertsMeshes[i] = mesh.AddComponent<SkinnedMeshRenderer>();
         }
-        midevik.weightMeter = WeightMeterPrefab();
+        midevik.weightMeter = LevelScene.WeightMeterPrefab();
     }
 
     static UILevelSelect LevelSelect()
@@ -113,27 +112,5 @@ public static class FrontEndScene
             select.uiChapters[i] = chapter;
         }
         return select;
-    }
-
-    // The weight meter BertsMeshManagerFrontend clones to map the saved weight to a body mesh.
-    static WeightMeter WeightMeterPrefab()
-    {
-        WeightMeter meter = new GameObject("WeightMeter").AddComponent<WeightMeter>();
-        meter.weightMeterXpos = 0.5f;
-        meter.weightMeterYpos = 0.85f;
-        meter.weightMeterTexture = "WeightMeter.png";
-        meter.weightMeterBarTexture = "WeightMeterBar.png";
-        meter.weightMeterBackgroundTexture = "WeightMeterBackground.png";
-        meter.weightCategoryInfos = new WeightCategoryInfo[CategoryWeights.Length];
-        for (int i = 0; i < CategoryWeights.Length; i++)
-        {
-            meter.weightCategoryInfos[i] = new WeightCategoryInfo { weight = CategoryWeights[i], spriteTexture = "LittleMidevik" + i + ".png", xOffset = -120 + 60 * i };
-        }
-        StarBurst starBurst = new GameObject("StarBurst").AddComponent<StarBurst>();
-        starBurst.defaultLargeStarTexture = "StarLarge.png";
-        starBurst.defaultSmallStarTexture = "StarSmall.png";
-        meter.starBurst = Engine.Prefab(starBurst.gameObject).GetComponent<StarBurst>();
-        meter.meterBling = Engine.Prefab(new GameObject("MeterBling")).AddComponent<MeterBling>();
-        return Engine.Prefab(meter.gameObject).GetComponent<WeightMeter>();
     }
 }

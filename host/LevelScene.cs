@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public static class LevelScene
 {
-    const int WeightCategories = 5;
+    public const int WeightCategories = 5;
 
     public static void Build(int levelId)
     {
@@ -311,25 +311,7 @@ public static class LevelScene
         distance.meterBling = BlingPrefab();
         summary.distanceMeter = distance;
 
-        WeightMeter weight = new GameObject("WeightMeter").AddComponent<WeightMeter>();
-        weight.weightMeterXpos = 0.2f;
-        weight.weightMeterYpos = 0.6f;
-        weight.barXOffset = 20;
-        weight.barYOffset = 10;
-        weight.barXRightOffset = 500;
-        weight.weightMeterTexture = "WeightMeter_Frame.png";
-        weight.weightMeterBarTexture = "WeightMeter_Bar.png";
-        weight.weightMeterBackgroundTexture = "WeightMeter_Background.png";
-        weight.counterSpeed = 5;
-        float[] categoryWeights = { 375, 300, 250, 200, 150 };
-        weight.weightCategoryInfos = new WeightCategoryInfo[WeightCategories];
-        for (int i = 0; i < WeightCategories; i++)
-        {
-            weight.weightCategoryInfos[i] = new WeightCategoryInfo { weight = categoryWeights[i], spriteTexture = "LittleMidevik" + i + ".png", xOffset = 100 * i };
-        }
-        weight.starBurst = StarBurstPrefab("Star_Gold.png", "Star_Gold.png");
-        weight.meterBling = BlingPrefab();
-        summary.weightMeter = Prefab<WeightMeter>(weight.gameObject);
+        summary.weightMeter = WeightMeterPrefab();
 
         GameObject cutsceneObject = new GameObject("WeightChangeCutscene");
         WeightChangeCutscene cutscene = cutsceneObject.AddComponent<WeightChangeCutscene>();
@@ -349,6 +331,31 @@ public static class LevelScene
         cutscene.weightChangeEffectPosition = new Vector3(0, 1, 0);
         summary.weightChangeCutscene = Prefab<WeightChangeCutscene>(cutsceneObject);
         return summary;
+    }
+
+    // The weight meter prefab: the summary plays it, and the front end and level read the body mesh
+    // for a weight from its categories.
+    public static WeightMeter WeightMeterPrefab()
+    {
+        WeightMeter weight = new GameObject("WeightMeter").AddComponent<WeightMeter>();
+        weight.weightMeterXpos = 0.2f;
+        weight.weightMeterYpos = 0.6f;
+        weight.barXOffset = 20;
+        weight.barYOffset = 10;
+        weight.barXRightOffset = 500;
+        weight.weightMeterTexture = "WeightMeter_Frame.png";
+        weight.weightMeterBarTexture = "WeightMeter_Bar.png";
+        weight.weightMeterBackgroundTexture = "WeightMeter_Background.png";
+        weight.counterSpeed = 5;
+        float[] categoryWeights = { 375, 300, 250, 200, 150 };
+        weight.weightCategoryInfos = new WeightCategoryInfo[WeightCategories];
+        for (int i = 0; i < WeightCategories; i++)
+        {
+            weight.weightCategoryInfos[i] = new WeightCategoryInfo { weight = categoryWeights[i], spriteTexture = "LittleMidevik" + i + ".png", xOffset = 100 * i };
+        }
+        weight.starBurst = StarBurstPrefab("Star_Gold.png", "Star_Gold.png");
+        weight.meterBling = BlingPrefab();
+        return Prefab<WeightMeter>(weight.gameObject);
     }
 
     static LoseSummary BuildLoseSummary()

@@ -371,7 +371,7 @@ public class FrontEndTests
 
     [Theory]
     [InlineData(319, 0)]
-    [InlineData(200, 2)]
+    [InlineData(200, 3)]
     public void TheFrontEndMidevikShowsTheBodyForTheSavedWeight(float weight, int mesh)
     {
         Open(s => s.bertsWeight = weight);
