@@ -4,7 +4,8 @@ using UnityEngine;
 
 /// <summary>
 /// The start: loads a scene (the front end unless one is named) and runs the loop by commands read one a line:
-/// tap, touch X Y, key NAME, wait SECONDS, show. Application.Quit or the end of input ends the run.
+/// tap, touch X Y, key NAME, wait SECONDS, show. Application.Quit or the end of input ends the run,
+/// and either sends OnApplicationQuit.
 /// </summary>
 public static class Program
 {
@@ -35,6 +36,7 @@ public static class Program
                 Console.WriteLine("Cannot read: " + line);
             }
         }
+        Engine.Quit();
     }
 
     static void Run(string[] words)
@@ -48,6 +50,14 @@ public static class Program
             case "show":
                 if (UI.instance != null)
                     foreach (string item in UI.instance.Describe()) Console.WriteLine(item);
+                foreach (GUITexture texture in UnityEngine.Object.FindObjectsOfType(typeof(GUITexture)))
+                {
+                    if (!texture.enabled) continue;
+                    Rect inset = texture.pixelInset;
+                    // The inset counts y up from the bottom; the lines above place the centre, y down.
+                    Console.WriteLine("texture " + texture.name + " " + inset.width + " x " + inset.height + " at ("
+                        + Mathf.RoundToInt(inset.x + inset.width / 2) + ", " + Mathf.RoundToInt(Screen.height - inset.y - inset.height / 2) + ")");
+                }
                 break;
             default: Console.WriteLine("Commands: tap, touch X Y, key NAME, wait SECONDS, show"); break;
         }

@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The build list: the front end and credits first, the 36 levels at 2 to 37 (level id + 2, as the
-/// game's code counts them), then the comics and the state machine example, loaded by name.
+/// game's code counts them), the cutscene selector straight after the last level, then the comics
+/// and the state machine example, loaded by name.
 /// </summary>
 public static class Scenes
 {
@@ -15,7 +16,8 @@ public static class Scenes
             int id = levelId;
             Engine.RegisterScene(id + 2, "Level" + (id + 1), () => LevelScene.Build(id));
         }
-        int index = 38;
+        Engine.RegisterScene(38, "CutsceneSelector", () => new GameObject("CutsceneSelector").AddComponent<CutsceneSelector>());
+        int index = 39;
         foreach (string comic in ComicScene.Names)
         {
             string name = comic;

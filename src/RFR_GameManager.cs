@@ -43,6 +43,15 @@ public class RFR_GameManager : MonoBehaviour
         SaveLoadData.Save(gameSaveData);
     }
 
+    // A scene that never read the save leaves it as it was.
+    void OnApplicationQuit()
+    {
+        if (gameInitialised)
+        {
+            SaveData();
+        }
+    }
+
     public int CurrentChapter(int levelId)
     {
         return levelId / LevelsPerChapter;

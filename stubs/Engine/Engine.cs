@@ -164,6 +164,14 @@ namespace UnityEngine
             for (int i = 0; i < frames; i++) Frame();
         }
 
+        // Sends OnApplicationQuit to every live behaviour, once, before the run stops.
+        public static void Quit()
+        {
+            if (QuitRequested) return;
+            QuitRequested = true;
+            foreach (MonoBehaviour b in Behaviours(objects.ToArray())) b.Call("OnApplicationQuit");
+        }
+
         public static void Tap() { Input.nextFire = true; }
 
         public static void Touch(float x, float y)
@@ -261,7 +269,7 @@ namespace UnityEngine
         // The load happens at the end of the frame.
         public static void LoadLevel(int index) { Engine.pendingLoad = () => Engine.LoadScene(index); }
         public static void LoadLevel(string name) { Engine.pendingLoad = () => Engine.LoadScene(name); }
-        public static void Quit() { Engine.QuitRequested = true; }
+        public static void Quit() { Engine.Quit(); }
     }
 
     public static class Debug

@@ -260,6 +260,30 @@ public class FrontEndTests
         Assert.True(OnScreen("Button_Play.png"));
     }
 
+    [Fact]
+    public void OptionsAreSavedOnQuitButNotByASceneThatNeverReadTheSave()
+    {
+        Open();
+        Engine.Tap();
+        Engine.Run(1);
+        Press("Button_Options.png");
+        Toggle("Button_Audio.png");
+        Toggle("Button_Music.png");
+        Toggle("Checkbox_Frame.png");
+        Press("Button_Back.png");
+        Engine.Key(KeyCode.Escape);
+        Engine.Run(0.5f);
+        Press("Button_Yes.png");
+        GameSaveData saved = SaveLoadData.Load();
+        Assert.True(saved.isSoundFXMute && saved.isMusicMute && saved.isEasyModeOn);
+
+        Engine.Reset();
+        Engine.LoadScene("Comic1");
+        Engine.Run(0.5f);
+        Application.Quit();
+        Assert.True(SaveLoadData.Load().isEasyModeOn);
+    }
+
     // A null answer waits out the 5 s of the second question.
     [Theory]
     [InlineData("Button_No.png", null, GraphicsSettings.low)]

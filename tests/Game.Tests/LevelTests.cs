@@ -321,6 +321,23 @@ public class LevelTests
         Assert.Equal(8, Application.loadedLevel);
     }
 
+    // Weightloss sums each level's change, positive when he gained.
+    [Theory]
+    [InlineData(10f, "OutroFat")]
+    [InlineData(-10f, "OutroThin")]
+    public void AfterTheLastLevelTheSelectorUnlocksAndPlaysTheOutroForHisWeightChange(float weightGained, string outro)
+    {
+        Play(35);
+        Save.levelDatas[0].weightloss = weightGained;
+        Finish(30);
+        Press("Button_Menu.png");
+        Engine.Run(0.2f);
+        Assert.Equal(outro, Application.loadedLevelName);
+        GameSaveData saved = SaveLoadData.Load();
+        Assert.Equal(outro == "OutroFat", saved.isFatEndingUnlocked);
+        Assert.Equal(outro == "OutroThin", saved.isThinEndingUnlocked);
+    }
+
     [Fact]
     public void CaughtHeIsDraggedOffOnceAndTheLoseSummaryOffersRetryThenMenu()
     {
