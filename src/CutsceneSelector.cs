@@ -16,17 +16,16 @@ public class CutsceneSelector : MonoBehaviour
 
         GameSaveData gameSaveData = RFR_GameManager.Instance.gameSaveData;
         // Weightloss is positive when he gained weight over the game.
-        if (gameSaveData.Weightloss > 0)
+        bool hasGainedWeight = gameSaveData.Weightloss > 0;
+        if (hasGainedWeight)
         {
             gameSaveData.isFatEndingUnlocked = true;
-            RFR_GameManager.Instance.SaveData();
-            RFR_LoadManager.Instance.LoadLevel("OutroFat");
         }
         else
         {
             gameSaveData.isThinEndingUnlocked = true;
-            RFR_GameManager.Instance.SaveData();
-            RFR_LoadManager.Instance.LoadLevel("OutroThin");
         }
+        RFR_GameManager.Instance.SaveData();
+        RFR_LoadManager.Instance.LoadLevel(hasGainedWeight ? "OutroFat" : "OutroThin");
     }
 }
