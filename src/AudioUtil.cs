@@ -8,7 +8,7 @@ public static class AudioExtensions
         AudioFader audioFader = new AudioFader();
         monoBehaviour.StartCoroutine(audioFader.FadeToCoroutine(audioSource, level, fadeTime));
 
-        return null;
+        return audioSource;
     }
 }
 

@@ -19,7 +19,7 @@ public class FlameController : MonoBehaviour {
 
 
   /// <summary>
-  /// Event handlers are wired here, yet only LevelSummaryStarted is removed in OnDestroy.
+  /// Event handlers are wired here; the level-over ones are removed in OnDestroy.
   /// </summary>
   void Start() {
     gameLevel = (RFR_GameLevel) UnityEngine.Object.FindObjectOfType(typeof(RFR_GameLevel));
@@ -110,6 +110,8 @@ public class FlameController : MonoBehaviour {
       gotWillPowerFX.Stop();
     if (usedWillPowerFX != null)
       usedWillPowerFX.renderer.enabled = false;
+    if (fallbackUsedWillPowerFX != null)
+      fallbackUsedWillPowerFX.renderer.enabled = false;
     if (gotGreedFX != null)
       gotGreedFX.Stop();
     if (usedGreedFX != null)
@@ -117,6 +119,7 @@ public class FlameController : MonoBehaviour {
   }
 
   void OnDestroy() {
+    RFR_Messager.EventKnockedByTiger -= OnLevelOver;
     gameLevel.LevelSummary.LevelSummaryStarted -= OnLevelOver;
   }
 }

@@ -6,6 +6,7 @@ using System.Collections;
 public class MeterBling : MonoBehaviour {
 	public AudioClip audioClip;
 	private bool _isEnabled;
+	private bool _isLooping;
 	private float _originalVolume;
 	private float _originalPitch;
 
@@ -16,11 +17,14 @@ public class MeterBling : MonoBehaviour {
 
 	/// <summary>
 	/// Saves the source's pitch and volume so the coroutine can put them back once Stop ends the
-	/// loop.
+	/// loop. A loop still running is replaced, and the values saved before it are kept.
 	/// </summary>
 	public void Play(AudioSource audioSource){
-		_originalPitch = audioSource.pitch;
-		_originalVolume = audioSource.volume;
+		if(!_isLooping){
+			_originalPitch = audioSource.pitch;
+			_originalVolume = audioSource.volume;
+		}
+		StopAllCoroutines();
 		_isEnabled = true;
 		StartCoroutine(PlayCoroutine(audioSource));
 	}
@@ -31,6 +35,7 @@ public class MeterBling : MonoBehaviour {
 	}
 
 	private IEnumerator PlayCoroutine(AudioSource audioSource){
+		_isLooping = true;
 		audioSource.pitch = startingPitch;
 		audioSource.volume = volume;
 		while(_isEnabled){
@@ -42,6 +47,7 @@ public class MeterBling : MonoBehaviour {
 		}
 		audioSource.pitch = _originalPitch;
 		audioSource.volume = _originalVolume;
+		_isLooping = false;
 		yield break;
 	}
 }

@@ -22,6 +22,10 @@ public class MidevikLookAtFood : MonoBehaviour {
     SoundFX.RegisterAudioSource(MmmmSound);
   }
 
+  void OnDestroy() {
+    SoundFX.DeregisterAudioSource(MmmmSound);
+  }
+
   void LateUpdate() {
 
     if (_player.CurrentState != RFR_PlayerController.state.running)

@@ -124,9 +124,8 @@ public class QualitySelector : MonoBehaviour
     {
         if (selected)
         {
-            // The toggle is already selected here; a "no" answer passes no action, so it keeps
-            // looking on while the setting stays unchanged.
-            _frontEnd.yesOrNoDialogue.AskQuestion(qualityDisclaimer, ToggleOnEffects, null);
+            // The toggle is already selected here; a "no" answer switches it back off.
+            _frontEnd.yesOrNoDialogue.AskQuestion(qualityDisclaimer, ToggleOnEffects, ToggleOffEffects);
         }
         else
         {

@@ -26,9 +26,13 @@ public class SaveLoadData {
 
 		if(File.Exists(dataPath + @"SaveData.game")) {
 			Stream s = File.Open(dataPath + @"SaveData.game", FileMode.Open);
-			BinaryFormatter bf = new BinaryFormatter();
-			result = (GameSaveData)bf.Deserialize(s);
-			s.Close();
+			try {
+				BinaryFormatter bf = new BinaryFormatter();
+				bf.Binder = new VersionDeserializationBinder();
+				result = (GameSaveData)bf.Deserialize(s);
+			} finally {
+				s.Close();
+			}
 			Debug.Log("Game data loaded.");
 		} else {
 			Debug.Log("No save data found.  Default values used.");

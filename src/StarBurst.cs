@@ -58,9 +58,8 @@ public class StarBurst : MonoBehaviour {
 
 		Vector3[] finalPositions = new Vector3[numberOfFxStars];
 		for(int i=0; i<finalPositions.Length; i++){
-			// Spreads the small stars evenly round a circle. The division is integer, so 8 stars
-			// step 45 degrees, but 7 stars step 51 degrees and leave a gap.
-			Vector3 directionOffset = Quaternion.Euler (0, 0, 360 / finalPositions.Length * i)*Vector3.left; // use quaternion to make point for each rotation
+			// Spreads the small stars evenly round a circle.
+			Vector3 directionOffset = Quaternion.Euler (0, 0, 360f / finalPositions.Length * i)*Vector3.left; // use quaternion to make point for each rotation
 			finalPositions[i] = finalPosition + FxStarMovement*_uiScale*directionOffset;
 		}
 
@@ -72,23 +71,30 @@ public class StarBurst : MonoBehaviour {
             _medalSprite.color = Color.white.Transparent();
             _medalSprite.setSpriteImage(largeStarTexture);
             _medalSprite.hidden = false;
-            // Needs the level's sound source; outside a level _soundFX stays null and this throws.
-            _soundFX.volume = starRevealVolume;
-            _soundFX.PlayOneShot(starRevealAudio);
+            // Outside a level there is no sound source, and the star is shown without sound.
+            if (_soundFX != null)
+            {
+                _soundFX.volume = starRevealVolume;
+                _soundFX.PlayOneShot(starRevealAudio);
+            }
             _medalSprite.positionTo(starAnimateTime, finalPosition, Easing.Circular.easeIn);
             _medalSprite.scaleTo(starAnimateTime, finalScale, Easing.Circular.easeIn);
             _medalSprite.colorTo(starAnimateTime, Color.white, Easing.Circular.easeIn);
             yield return new WaitForSeconds(starAnimateTime);
         }
 		// Pitch and volume are set on the shared source and not restored here.
-		_soundFX.pitch = starBurstPitch;
-		_soundFX.volume = starBurstVolume;
-		_soundFX.PlayOneShot(starBurstAudio);
+		if (_soundFX != null)
+		{
+			_soundFX.pitch = starBurstPitch;
+			_soundFX.volume = starBurstVolume;
+			_soundFX.PlayOneShot(starBurstAudio);
+		}
 
         for (int i = 0; i < _medalFXSprites.Length; i++)
         {
             _medalFXSprites[i].localPosition = finalPosition;
             _medalFXSprites[i].setSpriteImage(smallStarTexture);
+            _medalFXSprites[i].color = Color.white;
             _medalFXSprites[i].hidden = false;
             _medalFXSprites[i].positionTo(FxStarMovementTime, finalPositions[i], Easing.Circular.easeOut);
             _medalFXSprites[i].colorTo(FxStarMovementTime, Color.white.Transparent(), Easing.Circular.easeOut);

@@ -17,6 +17,7 @@ public class StateMachineTest : MonoBehaviour
 
     void Start() 
 	{
+		desiredState = state;
 		StartCoroutine(StateLoop());
 	}
 
@@ -88,5 +89,8 @@ public class StateMachineTest : MonoBehaviour
         if((System.Object)exitInfo != null) {
             exitInfo.Invoke(this, null);
         }		
+
+        state = desiredState;
+        StartCoroutine(StateLoop());
     }
 }

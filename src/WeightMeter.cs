@@ -107,9 +107,8 @@ public class WeightMeter : MonoBehaviour {
 			// crosses several.
 			if(WeightToWeightCategory(weightCounter) != startingWeightRange && hasWeightCategoryChanged == false){
 				hasWeightCategoryChanged = true;
-				// Categories are counted so that a heavier weight gives a lower index, so Max
-				// picks the lighter of the two categories.
-				int categoryToHighlight = Mathf.Max(WeightToWeightCategory(_bertsWeight), startingWeightRange);
+				// The category he ends the count in, heavier or lighter than the start.
+				int categoryToHighlight = WeightToWeightCategory(_bertsWeight);
 				StartCoroutine(HighlightWeightCategory(categoryToHighlight));
 			}
 			yield return null;

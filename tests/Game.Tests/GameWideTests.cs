@@ -44,13 +44,15 @@ public class GameWideTests
         Assert.True(game.gameSaveData.isMusicMute);
     }
 
-    // Written as the save data of an older version: no graphicSettings, no levelDatas.
+    // Written as the save data of an older version, by an earlier build's assembly: no
+    // graphicSettings, no levelDatas.
     [Serializable]
     class OlderSave : ISerializable
     {
         public void GetObjectData(SerializationInfo info, StreamingContext context)
         {
             info.SetType(typeof(GameSaveData));
+            info.AssemblyName = "Assembly-CSharp, Version=0.0.0.0, Culture=neutral, PublicKeyToken=null";
             info.AddValue("bertsWeight", 200f);
             info.AddValue("isEasyModeOn", true);
         }

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -213,6 +214,9 @@ public class LevelTests
         Assert.Equal(302.5f, Save.bertsWeight, 2);
         Assert.Equal(2.5f, Save.levelDatas[3].weightloss, 2);
         Assert.True(Level.LevelSummary.weightMeter.hasWeightCategoryChanged);
+        // The marker of the heavier category he ends in is the enlarged one.
+        UISprite[] markers = (UISprite[])typeof(WeightMeter).GetField("_littleBerts", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Level.LevelSummary.weightMeter);
+        Assert.True(markers[0].localScale.x > markers[1].localScale.x);
         Press("Button_KeepPlaying.png");
         Engine.Run(2.5f);
         Assert.Equal(RFR_PlayerController.state.cutscene, Player.CurrentState);
@@ -220,6 +224,25 @@ public class LevelTests
         Assert.Equal(5, Application.loadedLevel);
         Engine.Run(3);
         Assert.Equal(6, Application.loadedLevel);
+    }
+
+    [Fact]
+    public void AStarBurstShowsItsStarsOutsideALevelAndAgainAfterItIsHidden()
+    {
+        TestGame.Start("FrontEnd");
+        StarBurst burst = new GameObject("StarBurst").AddComponent<StarBurst>();
+        burst.defaultSmallStarTexture = "Star_Gold.png";
+        Engine.Frame();
+        burst.StartCoroutine(burst.Play(480, 320, false));
+        Engine.Frame();
+        Assert.Equal(8, UI.instance.Describe().Count(line => line.Contains("Star_Gold.png")));
+        burst.Hide();
+        Engine.Run(1);
+        Assert.False(Shows("Star_Gold.png"));
+
+        burst.StartCoroutine(burst.Play(480, 320, false));
+        Engine.Frame();
+        Assert.Equal(8, UI.instance.Describe().Count(line => line.Contains("Star_Gold.png")));
     }
 
     [Theory]

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -31,6 +32,37 @@ public class StateExampleTests
             Assert.True(walking.enabled);
             Assert.False(running.enabled);
             Assert.Equal("Hello, I'm walking.", Lines(output).Last());
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+    }
+
+    [Fact]
+    public void TheStateMachineStartsInItsSetStateAndEntersEachStateItGoesTo()
+    {
+        TextWriter console = Console.Out;
+        var output = new StringWriter();
+        Console.SetOut(output);
+        try
+        {
+            TestGame.Start("StateExample");
+            StateMachineTest machine = new GameObject("Walker").AddComponent<StateMachineTest>();
+            machine.state = StateMachineTest.State.Walk;
+            MethodInfo gotoState = typeof(StateMachineTest).GetMethod("GotoState", BindingFlags.NonPublic | BindingFlags.Instance);
+            Engine.Frame();
+            output.GetStringBuilder().Clear();
+
+            gotoState.Invoke(machine, new object[] { StateMachineTest.State.Crawl });
+            Engine.Run(0.2f);
+            Assert.Equal(StateMachineTest.State.Crawl, machine.state);
+            Assert.Contains("Starting to Crawl", output.ToString());
+
+            gotoState.Invoke(machine, new object[] { StateMachineTest.State.Die });
+            Engine.Run(0.2f);
+            Assert.Equal(StateMachineTest.State.Die, machine.state);
+            Assert.Contains("Stopping crawling", output.ToString());
         }
         finally
         {
