@@ -13,10 +13,7 @@ public class StateExampleTests
     [Fact]
     public void WalkingSwitchesToRunningForTwoSecondsThenWalksAgain()
     {
-        TextWriter console = Console.Out;
-        var output = new StringWriter();
-        Console.SetOut(output);
-        try
+        WithOutput(output =>
         {
             TestGame.Start("StateExample");
             StateObjectExample example = UnityEngine.Object.FindObjectOfType<StateObjectExample>();
@@ -32,20 +29,13 @@ public class StateExampleTests
             Assert.True(walking.enabled);
             Assert.False(running.enabled);
             Assert.Equal("Hello, I'm walking.", Lines(output).Last());
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
+        });
     }
 
     [Fact]
     public void TheStateMachineStartsInItsSetStateAndEntersEachStateItGoesTo()
     {
-        TextWriter console = Console.Out;
-        var output = new StringWriter();
-        Console.SetOut(output);
-        try
+        WithOutput(output =>
         {
             TestGame.Start("StateExample");
             StateMachineTest machine = new GameObject("Walker").AddComponent<StateMachineTest>();
@@ -63,6 +53,18 @@ public class StateExampleTests
             Engine.Run(0.2f);
             Assert.Equal(StateMachineTest.State.Die, machine.state);
             Assert.Contains("Stopping crawling", output.ToString());
+        });
+    }
+
+    // Runs the test with standard output (print and Debug.Log) going to the writer it is given.
+    static void WithOutput(Action<StringWriter> test)
+    {
+        TextWriter console = Console.Out;
+        var output = new StringWriter();
+        Console.SetOut(output);
+        try
+        {
+            test(output);
         }
         finally
         {
