@@ -54,9 +54,9 @@ public class WeightMeter : MonoBehaviour {
         _weightMeter.localScale = new Vector3(_uiScale, _uiScale, _uiScale);
 		_weightMeter.resizeTextureOnChange = true;
 
-		int _weightMeterBackgroundX = Mathf.RoundToInt(x+barXOffset*_uiScale);
-		int _weightMeterBackgroundY = Mathf.RoundToInt(y+barYOffset*_uiScale);
-		_background = UIToolkitManager.instance.uiToolKitBackBackGround.addSprite(weightMeterBackgroundTexture, _weightMeterBackgroundX, _weightMeterBackgroundY, 0);
+		int backgroundX = Mathf.RoundToInt(x+barXOffset*_uiScale);
+		int backgroundY = Mathf.RoundToInt(y+barYOffset*_uiScale);
+		_background = UIToolkitManager.instance.uiToolKitBackBackGround.addSprite(weightMeterBackgroundTexture, backgroundX, backgroundY, 0);
 		_background.localScale = new Vector3(_uiScale, _uiScale, _uiScale);
 
 		// One small marker per category. The marker for the saved weight's category starts
@@ -89,11 +89,11 @@ public class WeightMeter : MonoBehaviour {
 		int startingWeightRange = WeightToWeightCategory(bertsStartingWeight);
 		_bertsWeight = bertsStartingWeight+RFR_GameLevel.instance.calorieCounter.weightloss;
         // Weight is kept between 50 and 375, the same range the meter maps from full to empty.
-        _bertsWeight = Mathf.Clamp(_bertsWeight, 50f, 375f);
+        _bertsWeight = Mathf.Clamp(_bertsWeight, GameSaveData.bertsMinWeight, GameSaveData.bertsMaxWeight);
 
         // The arguments are reversed so a lower weight fills more: 212.5 gives 0.5, and 50 gives
         // 1.
-        _weightMeter.value = Mathf.InverseLerp(375f,50f,bertsStartingWeight);
+        _weightMeter.value = Mathf.InverseLerp(GameSaveData.bertsMaxWeight, GameSaveData.bertsMinWeight, bertsStartingWeight);
 		
 		yield return new WaitForSeconds(0.5f);
 		float weightCounter = bertsStartingWeight;
@@ -102,7 +102,7 @@ public class WeightMeter : MonoBehaviour {
 		// weight does not change, the loop never runs.
 		while(weightCounter != _bertsWeight){
 			weightCounter = Mathf.MoveTowards(weightCounter, _bertsWeight, Time.deltaTime*counterSpeed);
-            _weightMeter.value = Mathf.InverseLerp(375f, 50f, weightCounter);
+            _weightMeter.value = Mathf.InverseLerp(GameSaveData.bertsMaxWeight, GameSaveData.bertsMinWeight, weightCounter);
 			// Highlights only the first change of category during one count, even if the count
 			// crosses several.
 			if(WeightToWeightCategory(weightCounter) != startingWeightRange && hasWeightCategoryChanged == false){
