@@ -51,11 +51,11 @@ public class WeightChangeCutscene : Cutscene
 	public override IEnumerator Play()
 	{
 		RFR_MessageBoxManager.Instance.ClearMessage();
-		Vector3 _startPosition = _cameraController.transform.position;
-		Quaternion _startRotation = _cameraController.transform.rotation;
+		Vector3 startPosition = _cameraController.transform.position;
+		Quaternion startRotation = _cameraController.transform.rotation;
 
-		_cameraController.CutscenePosition = _startPosition;
-		_cameraController.CutsceneRotation = _startRotation;
+		_cameraController.CutscenePosition = startPosition;
+		_cameraController.CutsceneRotation = startRotation;
 		_playerController.CutscenePosition = _playerController.transform.position;
 		_playerController.CutsceneRotation = _playerController.transform.rotation;
 
@@ -64,8 +64,8 @@ public class WeightChangeCutscene : Cutscene
 
 		// The camera ends distanceFromMidevik from Midevik along cameraAngle, looking at Midevik plus
 		// cameraTargetOffset.
-		Vector3 _endPosition = _playerController.transform.position + Quaternion.Euler(cameraAngle) * Vector3.forward * distanceFromMidevik;
-		Quaternion  _endRotation = Quaternion.LookRotation(_playerController.transform.position + cameraTargetOffset - _endPosition);
+		Vector3 endPosition = _playerController.transform.position + Quaternion.Euler(cameraAngle) * Vector3.forward * distanceFromMidevik;
+		Quaternion endRotation = Quaternion.LookRotation(_playerController.transform.position + cameraTargetOffset - endPosition);
 
         float cutsceneTime = 0;
         // Both events run beside the camera move and time themselves from when Play began.
@@ -79,8 +79,8 @@ public class WeightChangeCutscene : Cutscene
 			cutsceneTime = Mathf.Min(cutsceneTime + GameTime.ClampedDeltaTime, cameraMoveTime);
             float normalisedTime = cutsceneTime / cameraMoveTime;
 			float smoothTime = Mathfx.Hermite(0, 1, normalisedTime);
-			_cameraController.CutscenePosition  = Vector3.Lerp(_startPosition, _endPosition, smoothTime);
-            _cameraController.CutsceneRotation = Quaternion.Lerp(_startRotation, _endRotation, smoothTime);
+			_cameraController.CutscenePosition  = Vector3.Lerp(startPosition, endPosition, smoothTime);
+            _cameraController.CutsceneRotation = Quaternion.Lerp(startRotation, endRotation, smoothTime);
             yield return null;
         }
 
