@@ -5,17 +5,17 @@ public static class Music
 {
 	private static List<AudioSource> audioSources = new List<AudioSource>();
 	
-	public static void RegisterMusic(AudioSource a) { 
-		if(a) { 
-			a.mute = RFR_GameManager.Instance.gameSaveData.isMusicMute;
-			audioSources.Add(a); 
+	public static void RegisterMusic(AudioSource audioSource) { 
+		if(audioSource) { 
+			audioSource.mute = RFR_GameManager.Instance.gameSaveData.isMusicMute;
+			audioSources.Add(audioSource); 
 		}
 	}
 	
-	public static void DeregisterMusic(AudioSource a) { 
-		if(audioSources.Contains(a))
+	public static void DeregisterMusic(AudioSource audioSource) { 
+		if(audioSources.Contains(audioSource))
 		{
-			audioSources.Remove(a); 
+			audioSources.Remove(audioSource); 
 		}
 	}
 	

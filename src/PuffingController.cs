@@ -27,8 +27,8 @@ public class PuffingController : MonoBehaviour {
     while (true) {
       Debug.Log(-Midevik.Controller.velocity.x);
       // InverseLerp clamps, so speeds outside the range give the min or max pitch.
-      float derp = Mathf.InverseLerp(MidevikMinSpeed, MidevikMaxSpeed, -Midevik.Controller.velocity.x);
-      breatheLoop.pitch = Mathf.Lerp(BreatheMinPitch, BreatheMaxPitch, derp);
+      float speedFraction = Mathf.InverseLerp(MidevikMinSpeed, MidevikMaxSpeed, -Midevik.Controller.velocity.x);
+      breatheLoop.pitch = Mathf.Lerp(BreatheMinPitch, BreatheMaxPitch, speedFraction);
       yield return null;
     }
   }

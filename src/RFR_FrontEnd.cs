@@ -376,21 +376,21 @@ public class RFR_FrontEnd : MonoBehaviour
         int i = 0;
         // Buttons are laid out two per row, so there are comicButtons.Length / 2 rows. i runs
         // across all of them in row-major order.
-        for (int r = 0; r < comicButtons.Length / 2; r++)
+        for (int row = 0; row < comicButtons.Length / 2; row++)
         {
             // Row spacing is a quarter of the screen height, using integer division. For a 1000 px
             // screen, row 0 starts at 250 and row 1 at 500, before being passed to Mathfx.Lerp
             // toward half height with 0.2.
-            yPos = Mathf.RoundToInt((Screen.height / 4) * (r + 1));
+            yPos = Mathf.RoundToInt((Screen.height / 4) * (row + 1));
             yPos = Mathf.RoundToInt(Mathfx.Lerp(yPos, 0.5f * Screen.height, 0.2f));
-            for (int v = 0; v < 2; v++)
+            for (int column = 0; column < 2; column++)
             {
                 RFR_GameManager.Instance.ComicUnlockAmounts[i] =
     comicButtons[i].turboLevelsToUnlock;
 
                 // Column 0 starts at comicButtonXOffset and column 1 at half the screen width plus
                 // that offset.
-                xPos = (int)((v * Screen.width / 2) + (comicButtonXOffset * uiScale));
+                xPos = (int)((column * Screen.width / 2) + (comicButtonXOffset * uiScale));
 
                 comicButtons[i].uiButton =
                     UIButton.create(
@@ -571,9 +571,9 @@ public class RFR_FrontEnd : MonoBehaviour
     {
         // The alpha pulses between 0 and 1. (sin + 1) / 2 maps -1..1 to 0..1, and a cycle lasts
         // about 2.1 s.
-        float an = (Mathf.Sin(Time.time * 3.0f) + 1) / 2;
+        float alpha = (Mathf.Sin(Time.time * 3.0f) + 1) / 2;
         tapScreenText.setColorForAllLetters(
-            new Color(1, 1, 1, an));
+            new Color(1, 1, 1, alpha));
 
         // Fire1 is the tap or click that leaves the title prompt.
         if (Input.GetButtonDown("Fire1"))

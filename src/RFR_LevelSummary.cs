@@ -324,16 +324,16 @@ public class RFR_LevelSummary : MonoBehaviour {
 	private void NextTurboLevel() {
 		// walk through the level data to see if there's any more levels they can play
 		// turbo independant, where they're not complete via the TurboMode yet.
-		int walk = _gameLevel.Id;
+		int levelId = _gameLevel.Id;
 		bool foundLevel = false;
 		
 		// Ids run up to 35; walking stops there, and the first later level with gold but no turbo
 		// completion is chosen.
-		while(walk < 35) {
-			walk++;
+		while(levelId < 35) {
+			levelId++;
 			
-			bool hasFinishedLevel = RFR_GameManager.Instance.gameSaveData.levelDatas[walk].medal == Medal.gold;
-			bool hasCompletedLevelInTurbo = RFR_GameManager.Instance.gameSaveData.levelDatas[walk].isCompletedInTurboMode;
+			bool hasFinishedLevel = RFR_GameManager.Instance.gameSaveData.levelDatas[levelId].medal == Medal.gold;
+			bool hasCompletedLevelInTurbo = RFR_GameManager.Instance.gameSaveData.levelDatas[levelId].isCompletedInTurboMode;
 			if (hasFinishedLevel && !hasCompletedLevelInTurbo) {
 				foundLevel = true;
 				break;
@@ -343,7 +343,7 @@ public class RFR_LevelSummary : MonoBehaviour {
 		if (foundLevel) {
 			// Scene index is level id plus 2, so the build must keep that fixed offset between ids
 			// and scenes.
-			RFR_LoadManager.Instance.LoadLevel(walk + 2);
+			RFR_LoadManager.Instance.LoadLevel(levelId + 2);
 		} else {
 			RFR_LoadManager.Instance.LoadFrontEnd(FrontEndMode.turboLevelSelect);
 		}

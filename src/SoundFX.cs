@@ -5,17 +5,17 @@ public static class SoundFX
 {
 	private static List<AudioSource> audiosources = new List<AudioSource>();
 	
-	public static void RegisterAudioSource(AudioSource a) { 
-		if(a) { 
-			audiosources.Add(a); 
-			a.mute = RFR_GameManager.Instance.gameSaveData.isSoundFXMute;
+	public static void RegisterAudioSource(AudioSource audioSource) { 
+		if(audioSource) { 
+			audiosources.Add(audioSource); 
+			audioSource.mute = RFR_GameManager.Instance.gameSaveData.isSoundFXMute;
 		}
 	}
 	
-	public static void DeregisterAudioSource(AudioSource a) { 
-		if(audiosources.Contains(a))
+	public static void DeregisterAudioSource(AudioSource audioSource) { 
+		if(audiosources.Contains(audioSource))
 		{
-			audiosources.Remove(a); 
+			audiosources.Remove(audioSource); 
 		}
 	}
 		

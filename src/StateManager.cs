@@ -15,10 +15,10 @@ public class StateManager<T> where T : MonoBehaviour
 
     public void AddState<U>() where U : State<T> 
 	{
-		State<T> stateObject = gameObject.AddComponent<U>() as State<T>;
-		stateObject.stateManager = this;
-		stateObject.stateObject = this.stateObject;
-		stateObject.enabled = false;
+		State<T> state = gameObject.AddComponent<U>();
+		state.stateManager = this;
+		state.stateObject = stateObject;
+		state.enabled = false;
 	}
 
 	public void GotoState<U>() where U : State<T>
@@ -30,7 +30,7 @@ public class StateManager<T> where T : MonoBehaviour
 			CurrentState.ExitState();
 		}
 		
-		State<T> stateToEnable = gameObject.GetComponent<U>() as State<T>;
+		State<T> stateToEnable = gameObject.GetComponent<U>();
 		CurrentState = stateToEnable; 
 		CurrentState.EnterState();
 		CurrentState.enabled = true;

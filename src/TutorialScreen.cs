@@ -18,20 +18,20 @@ public class TutorialScreen : MonoBehaviour
 		float textureHeight = _guiTexture.texture.height;
 		float aspectRatio = textureWidth / textureHeight;
 		
-		int ouputWidth = Mathf.RoundToInt(width * Screen.width);
+		int outputWidth = Mathf.RoundToInt(width * Screen.width);
 		
-		int outputHeight = Mathf.RoundToInt(ouputWidth / aspectRatio);
+		int outputHeight = Mathf.RoundToInt(outputWidth / aspectRatio);
 		
 		if(outputHeight > Screen.height)
 		{
 			outputHeight = Mathf.RoundToInt(Screen.height * width);
-			ouputWidth = Mathf.RoundToInt(outputHeight * aspectRatio);
+			outputWidth = Mathf.RoundToInt(outputHeight * aspectRatio);
 		}
 		
-		int xPos = Mathf.RoundToInt(Screen.width / 2 - ouputWidth / 2);
+		int xPos = Mathf.RoundToInt(Screen.width / 2 - outputWidth / 2);
 		int yPos = Mathf.RoundToInt(Screen.height / 2 - outputHeight / 2);
 
-        _guiTexture.pixelInset = new Rect(xPos, yPos, ouputWidth, outputHeight);
+        _guiTexture.pixelInset = new Rect(xPos, yPos, outputWidth, outputHeight);
 	}
 	
 	private void Start()
