@@ -53,8 +53,7 @@ public class GameSaveData : ISerializable
 
         try
         {
-            // Read back through int before casting to the enum.
-            graphicSettings = (GraphicsSettings)(int) info.GetValue("graphicSettings", typeof(GraphicsSettings));
+            graphicSettings = (GraphicsSettings)info.GetValue("graphicSettings", typeof(GraphicsSettings));
         }
         catch (SerializationException)
         {

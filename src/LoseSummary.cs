@@ -17,7 +17,7 @@ public class LoseSummary : MonoBehaviour
     void Start()
     {
         music = GetComponent<AudioSource>();
-        Music.RegisterMusic(this.music);
+        Music.RegisterMusic(music);
 
         _uiScale = UI.instance.scaleFactor;
         _levelSummaryComments = GetComponent<LevelSummaryComments>();
@@ -99,6 +99,6 @@ public class LoseSummary : MonoBehaviour
     void OnDestroy()
     {
         // Matches the registration in Start so the music manager does not keep a destroyed source.
-        Music.DeregisterMusic(this.music);
+        Music.DeregisterMusic(music);
     }
 }

@@ -31,7 +31,6 @@ public class MeterBling : MonoBehaviour {
 
 	public void Stop(){
 		_isEnabled = false;
-		return;
 	}
 
 	private IEnumerator PlayCoroutine(AudioSource audioSource){
@@ -48,6 +47,5 @@ public class MeterBling : MonoBehaviour {
 		audioSource.pitch = _originalPitch;
 		audioSource.volume = _originalVolume;
 		_isLooping = false;
-		yield break;
 	}
 }

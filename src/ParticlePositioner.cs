@@ -20,6 +20,6 @@ public class ParticlePositioner : MonoBehaviour {
         // is inherited.
         particleParent.rotation = Quaternion.LookRotation(Vector3.forward);
         // Offset is world-space, not rotated.
-        particleParent.position = _transform.position + this.offset;
+        particleParent.position = _transform.position + offset;
     }
 }

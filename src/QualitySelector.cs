@@ -43,20 +43,20 @@ public class QualitySelector : MonoBehaviour
 
         int x = Mathf.RoundToInt(qualityToggleXPos * Screen.width);
         int y = Mathf.RoundToInt(qualityToggleYPos * Screen.height);
-        this.qualityToggle = UIToggleButton.create(UIToolkitManager.instance.uiToolKitMiddleGround, qualityToggleOffTexture, qualityToggleOnTexture, qualityToggleHighlightedTexture);
+        qualityToggle = UIToggleButton.create(UIToolkitManager.instance.uiToolKitMiddleGround, qualityToggleOffTexture, qualityToggleOnTexture, qualityToggleHighlightedTexture);
         // Any level above low shows the toggle as on.
         if (RFR_GameManager.Instance.gameSaveData.graphicSettings > 0)
         {
             qualityToggle.selected = true;
         }
-        this.qualityToggle.centerize();
-        this.qualityToggle.localScale = new Vector3(_uiScale, _uiScale, _uiScale);
-        this.qualityToggle.localPosition = new Vector3(x, -y);
-        this.qualityToggle.onToggle += OnToggle;
+        qualityToggle.centerize();
+        qualityToggle.localScale = new Vector3(_uiScale, _uiScale, _uiScale);
+        qualityToggle.localPosition = new Vector3(x, -y);
+        qualityToggle.onToggle += OnToggle;
 
         // The label is placed to the right of the toggle by two thirds of its scaled width.
-        x += Mathf.RoundToInt(this.qualityToggle.width * _uiScale / 1.5f);
-        this.qualityToggleTextInstance = _uiText.addTextInstance(qualityToggleString, x, y, _uiScale, 0, Color.white, UITextAlignMode.Left, UITextVerticalAlignMode.Middle);
+        x += Mathf.RoundToInt(qualityToggle.width * _uiScale / 1.5f);
+        qualityToggleTextInstance = _uiText.addTextInstance(qualityToggleString, x, y, _uiScale, 0, Color.white, UITextAlignMode.Left, UITextVerticalAlignMode.Middle);
 
         Hide();
     }

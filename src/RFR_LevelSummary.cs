@@ -84,11 +84,11 @@ public class RFR_LevelSummary : MonoBehaviour {
 		// buttons.
 		int x = Mathf.RoundToInt(Screen.width / 2);
 		int y = Mathf.RoundToInt(Screen.height * 0.5f);		
-		y = Mathf.RoundToInt((float)Screen.height * scalesYPos);		
+		y = Mathf.RoundToInt(Screen.height * scalesYPos);		
 		// Main menu sits buttonInset scaled to the right of centre and retry the same distance to
 		// the left; with a 1024 wide screen, inset 200 and scale 1.5 they land at 812 and 212.
 		int offset = Mathf.RoundToInt(x + _uiScale * buttonInset);
-		y = Mathf.RoundToInt((float)Screen.height * buttonYPos);
+		y = Mathf.RoundToInt(Screen.height * buttonYPos);
 		_mainMenu = UIButton.create(	UIToolkitManager.instance.uiToolKitMiddleGround, 
 		                            	mainMenuTexture, 
 		                            	mainMenuHighlightTexture, 
@@ -97,9 +97,9 @@ public class RFR_LevelSummary : MonoBehaviour {
 		_mainMenu.centerize();
 		// UIToolkit places with y growing downward, so the screen row is negated for
 		// localPosition.
-		_mainMenu.localPosition = new Vector3((float)offset, (float)-y, 0.0f);
+		_mainMenu.localPosition = new Vector3(offset, -y, 0.0f);
 		_mainMenu.localScale = new Vector3(_uiScale, _uiScale, _uiScale);
-		_mainMenu.onTouchUpInside += new System.Action<UIButton>(ReturnToMainMenu);
+		_mainMenu.onTouchUpInside += ReturnToMainMenu;
 		// Buttons start hidden and disabled so they cannot be pressed until the meters or star
 		// burst have finished.
 		_mainMenu.hidden = true;	
@@ -112,9 +112,9 @@ public class RFR_LevelSummary : MonoBehaviour {
 		                        	0, 
 		                        	0); 
 		_retry.centerize();
-		_retry.localPosition = new Vector3((float)offset, (float)-y, 0.0f);
+		_retry.localPosition = new Vector3(offset, -y, 0.0f);
 		_retry.localScale = new Vector3(_uiScale, _uiScale, _uiScale);
-		_retry.onTouchUpInside += new System.Action<UIButton>(RetryLevel);
+		_retry.onTouchUpInside += RetryLevel;
 		_retry.hidden = true;
 		_retry.disabled = true;
 
@@ -126,11 +126,11 @@ public class RFR_LevelSummary : MonoBehaviour {
 		_keepPlaying.centerize();
 		// The z of 10 puts this button at a different depth from the other two buttons, which sit
 		// at 0.
-		_keepPlaying.localPosition = new Vector3((float)x, (float)-y, 10.0f);
+		_keepPlaying.localPosition = new Vector3(x, -y, 10.0f);
 		_keepPlaying.localScale = new Vector3(_uiScale, _uiScale, _uiScale);
 		_keepPlaying.hidden = true;	
 		_keepPlaying.disabled = true;
-		_keepPlaying.onTouchUpInside += new System.Action<UIButton>(NextLevel);
+		_keepPlaying.onTouchUpInside += NextLevel;
 
 		_background = UIToolkitManager.instance.uiToolKitBackBackGround.addSprite(	backgroundTexture, 
 		                                                                		Screen.width / 2, 

@@ -116,6 +116,5 @@ public class StarBurst : MonoBehaviour {
 			sprite.hidden = true;
 		}
 		_medalSprite.hidden = true;
-		return;
 	}
 }

@@ -65,7 +65,7 @@ public class StateMachineTest : MonoBehaviour
         string enterMethodName = state + "Enter";
         MethodInfo enterInfo = GetType().GetMethod(enterMethodName, BindingFlags.NonPublic | BindingFlags.Instance);
 
-        if((System.Object)enterInfo != null) {
+        if(enterInfo != null) {
 
 			TestDelegate = System.Delegate.CreateDelegate(typeof(StateDelegate), this, enterInfo, true) as StateDelegate;
 			TestDelegate();
@@ -86,7 +86,7 @@ public class StateMachineTest : MonoBehaviour
 
         string exitMethodName = state.ToString() + "Exit";
         MethodInfo exitInfo = GetType().GetMethod(exitMethodName, BindingFlags.NonPublic | BindingFlags.Instance);
-        if((System.Object)exitInfo != null) {
+        if(exitInfo != null) {
             exitInfo.Invoke(this, null);
         }		
 

@@ -57,7 +57,7 @@ public class UIChapterButton {
         uiButton.centerize();
         uiButton.localScale = new Vector3(_uiScale, _uiScale, _uiScale);
         uiButton.localPosition = new Vector3(x, -y, 0);
-        uiButton.onTouchUpInside += new System.Action<UIButton>(OnButtonPressed);
+        uiButton.onTouchUpInside += OnButtonPressed;
         uiButton.color = Color.white.Transparent();
         uiButton.hidden = true;
         uiButton.disabled = true;
@@ -199,7 +199,7 @@ public class UIChapterTurboButton {
         
         // A chapter opens for turbo once any of its 12 levels has gold, matching NextTurboLevel's
         // gold check.
-        locked = (goldCount > 0) ? false : true;
+        locked = goldCount == 0;
         
         fadeTime = uiLevelSelect.fadeTime;
         
@@ -207,7 +207,7 @@ public class UIChapterTurboButton {
         uiButton.centerize();
         uiButton.localScale = new Vector3(_uiScale, _uiScale, _uiScale);
         uiButton.localPosition = new Vector3(x, -y, 0);
-        uiButton.onTouchUpInside += new System.Action<UIButton>(OnButtonPressed);
+        uiButton.onTouchUpInside += OnButtonPressed;
         uiButton.color = Color.white.Transparent();
         // Unlike the chapter button, this one is not disabled here; Show enables it only when
         // unlocked.
