@@ -13,7 +13,7 @@ public class GroundImpactEvent : MonoBehaviour {
   }
 
   /// <summary>
-  /// The name suggests this is called by an animation event.
+  /// Called by an animation event.
   /// </summary>
   public void GroundImpact() {
     _audioSource.Play();
