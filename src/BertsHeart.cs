@@ -37,15 +37,15 @@ public class BertsHeart : MonoBehaviour {
                               GameTime.ClampedDeltaTime * heartDeltaRate);
 
       bool isInPuffingState = (_playerController.CurrentState == RFR_PlayerController.state.running);
-      bool isheartRateHigh  = (_heartRate > puffingThreshold);
+      bool isHeartRateHigh  = (_heartRate > puffingThreshold);
       bool isPanting        = (_playerController.CurrentState == RFR_PlayerController.state.panting);
 
       // Panting keeps the sound going whatever the heart rate is.
-      if (_puffingSound.isPlaying && (!isInPuffingState || !isheartRateHigh) && !isPanting) {
+      if (_puffingSound.isPlaying && (!isInPuffingState || !isHeartRateHigh) && !isPanting) {
         _puffingSound.Stop();
       }
 
-      if (!_puffingSound.isPlaying && ((isheartRateHigh && isInPuffingState) || isPanting)) {
+      if (!_puffingSound.isPlaying && ((isHeartRateHigh && isInPuffingState) || isPanting)) {
         _puffingSound.Play();
 
         // The pitch is fixed only when the sound starts; a heart rate of 100 or more gives

@@ -24,7 +24,7 @@ public class IntroCutscene : Cutscene {
     private RFR_TigerAnimator _tigerAnimator;
     Vector3 _tigerStartPosition;
 
-    bool _interuptable;
+    bool _interruptable;
     bool _skipScene;
 
     Vector3 playerFinish;
@@ -139,7 +139,7 @@ public class IntroCutscene : Cutscene {
         }
 
         // From the roar on, the scene can no longer be skipped.
-        _interuptable = false;
+        _interruptable = false;
 
 		music.Stop();
         RFR_Messager.FireEventTigerRoared();
@@ -205,12 +205,12 @@ public class IntroCutscene : Cutscene {
     {
         yield return new WaitForSeconds(timeToWait);
         // Taps before this delay are ignored.
-        _interuptable = true;
+        _interruptable = true;
     }
 
     void OnTap()
     {
-        if (_interuptable)
+        if (_interruptable)
         { 
             _skipScene = true;
         }

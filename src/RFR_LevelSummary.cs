@@ -51,7 +51,7 @@ public class RFR_LevelSummary : MonoBehaviour {
 	
     private RFR_GameLevel _gameLevel;
     private float _musicLevel;
-	private bool _isactive;
+	private bool _isActive;
 	
 	public DistanceMeter distanceMeter;
 	public WeightMeter weightMeter;
@@ -145,12 +145,12 @@ public class RFR_LevelSummary : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// A second call while a summary is already showing does nothing; _isactive is never cleared
+	/// A second call while a summary is already showing does nothing; _isActive is never cleared
 	/// here, so the summary runs only once per instance.
 	/// </summary>
 	public void ShowLevelSummary(bool isTurboMode) {
-		if (!_isactive) {
-			_isactive = true;
+		if (!_isActive) {
+			_isActive = true;
 			if (isTurboMode) {
 				StartCoroutine(ShowLevelSummaryTurboModeCoroutine());
 			} else {
